@@ -80,10 +80,10 @@ public class MenuManager : MonoBehaviour {
 				audio.PlayClip(audio.brickClip);
 		}
 
-		int foo = Input.GetJoystickNames().Length;
-		if (foo > DataStore.joystickPlayers)
+		int joystickCount = Input.GetJoystickNames().Length;
+		if (joystickCount > DataStore.joystickPlayers)
 		{
-			for (int i = 0; i < foo - DataStore.joystickPlayers; i++)
+			for (int i = 0; i < joystickCount - DataStore.joystickPlayers; i++)
 			{
 				if (DataStore.GetTeamPlayers(Team.GREEN) <= DataStore.GetTeamPlayers(Team.RED))
 					DataStore.joystickTeams.Add(Team.GREEN);
@@ -91,7 +91,7 @@ public class MenuManager : MonoBehaviour {
 					DataStore.joystickTeams.Add(Team.RED);
 			}
 
-			DataStore.joystickPlayers = foo;
+			DataStore.joystickPlayers = joystickCount;
 			audio.PlayClip(audio.bounceClip);
 		}
 
@@ -118,13 +118,13 @@ public class MenuManager : MonoBehaviour {
 
 	int GetPlayers()
 	{
-		int foo = Input.GetJoystickNames().Length;
+		int players = Input.GetJoystickNames().Length;
 		if (DataStore.keyboardPlayer1)
-			foo++;
+			players++;
 		if (DataStore.keyboardPlayer2)
-			foo++;
+			players++;
 		
-		return foo;
+		return players;
 	}
 
 	bool ControllerUnplugged()
