@@ -27,12 +27,11 @@ public class PlayerSpawn : MonoBehaviour {
 	void GenerateTeam(Team team)
 	{
 		int teamPlayers = DataStore.GetTeamPlayers(team);
-		int numCols = 1 + teamPlayers/3;
-		Vector2 spawnRange = new Vector2(Screen.width/2, Screen.height/2);
+		int numCols = 1 + teamPlayers/PLAYERS_PER_COL;
 
 		float xOffset = 0f;
 		if (numCols > 1)
-			xOffset = (FAR_X_OFFSET - CENTER_X_OFFSET)/ (float)(numCols-1);
+			xOffset = (FAR_X_OFFSET - CENTER_X_OFFSET)/ (numCols-1);
 
 		List<int> playerList = new List<int>();
 		for (int i = 0; i < DataStore.joystickTeams.Count; i++)
@@ -48,15 +47,15 @@ public class PlayerSpawn : MonoBehaviour {
 
 		for (int i = 0; i < playerList.Count; i++)
 		{
-			int currCol = i/3;
-			int currRow = i%3;
+			int currCol = i/PLAYERS_PER_COL;
+			int currRow = i%PLAYERS_PER_COL;
 
 			float x = CENTER_X_OFFSET + currCol*xOffset;
 			int playersInCol = 0;
-			if (currCol + 1 < numCols || teamPlayers % 3 == 0)
-				playersInCol = 3;
+			if (currCol + 1 < numCols || teamPlayers % PLAYERS_PER_COL == 0)
+				playersInCol = PLAYERS_PER_COL;
 			else
-				playersInCol = teamPlayers % 3;
+				playersInCol = teamPlayers % PLAYERS_PER_COL;
 			float yOffset = MAX_Y_OFFSET;
 			float offsetDown = 0f;
 			if (playersInCol % 2 == 0)
