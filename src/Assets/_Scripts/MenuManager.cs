@@ -193,7 +193,7 @@ public class MenuManager : MonoBehaviour {
 		GUI.skin.toggle.normal.textColor = defaultColor;
 		GUI.skin.label.normal.textColor = defaultColor;
 		GUILayout.EndArea();
-		GUILayout.BeginArea(new Rect(Screen.width - playerListMarginVertMax, margin, playerListWidth, Screen.height));
+		GUILayout.BeginArea(new Rect(Screen.width - playerListMarginHoriz - playerListWidth, margin, playerListWidth, Screen.height));
 		GUI.skin.label.normal.textColor = Types.COLOR_RED;
 		GUI.skin.toggle.normal.textColor = Types.COLOR_RED;
 		GUILayout.Label("RED TEAM", skin.toggle);
